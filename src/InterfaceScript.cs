@@ -39,6 +39,6 @@ public class InterfaceScript : MonoBehaviour
 	{
 		// Shown speed is the internal speed floored and offset by 250, e.g. 3.7 shows 253 km/h.
 		int newspeed = Mathf.FloorToInt (CarScript.carscript.speed) + 250;
-		vitesse.text = "Speed: "+newspeed + "km/h.";
+		vitesse.text = "Speed: "+newspeed + " km/h.";
 	}
 }
