@@ -84,6 +84,7 @@ public class CarScript : MonoBehaviour
 			GameObject.Find("Score").GetComponent<tk2dTextMesh>().Commit();
 
 			InputManagerScript.im.startRace = false;
+			GlobalManagerScript.gm.gameStart = false;
 			score = 0;
 			InterfaceScript.interfacescript.RefreshScore();
 

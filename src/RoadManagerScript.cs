@@ -13,7 +13,7 @@ public class RoadManagerScript : MonoBehaviour
 
 	public void GenerateNewRoad()
 	{
-		// Only the final pass does work; needs at least three parts.
+		// Only the final pass does work.
 		for(int i = 0; i < roadParts.Length; i++)
 		{
 			if(i == (roadParts.Length-1))
@@ -23,14 +23,11 @@ public class RoadManagerScript : MonoBehaviour
 				newpos.y += 63;
 
 				roadParts[i].transform.position = newpos;
-				GameObject duplic12 = roadParts[i-1];
-				GameObject duplic1 = roadParts[i-2];
+				GameObject moved = roadParts[i];
 
-				// Rotates the array so the moved segment becomes index 0 and the other two shift
-				// up.
-				roadParts[0] = roadParts[i];
-				roadParts[1] = duplic1;
-				roadParts[2] = duplic12;
+				// Rotates the array so the moved segment becomes index 0 and the others shift up.
+				System.Array.Copy(roadParts, 0, roadParts, 1, i);
+				roadParts[0] = moved;
 			}
 		}
 	}

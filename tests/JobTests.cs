@@ -157,7 +157,6 @@ public class JobTests
 	{
 		Race.Play("down 240 300");
 		Race.Play("wait 1");
-		List<Transform> before = Rivals.ToList();
 		Vector3 cam = Camera.main.transform.localPosition;
 		GameObject rival = Crash();
 		Assert.True(Car.isDead);
@@ -173,9 +172,10 @@ public class JobTests
 		Assert.False(Hud.gbScore.activeSelf);
 		Assert.Equal("1", Gm.gameOverPopUp.transform.FindChild("Score").GetComponent<tk2dTextMesh>().text);
 		Assert.Equal(0, Car.score);
-		Assert.Empty(Rivals.Intersect(before));
-		Assert.Equal(Rivals.Count, Gm.nbenemy);
+		Assert.Empty(Rivals);
+		Assert.Equal(0, Gm.nbenemy);
 		Race.Play("wait 0.2");
+		Assert.Empty(Rivals);
 		Assert.Equal(cam, Camera.main.transform.localPosition);
 		Assert.Equal(0, Car.rigidbody.velocity.y);
 	}
@@ -191,6 +191,7 @@ public class JobTests
 		Assert.Equal(Car.speedstart, Car.speed);
 		Assert.True(Hud.gbScore.activeSelf);
 		Assert.False(Gm.gameOverPopUp.activeSelf);
+		Assert.Single(Rivals);
 	}
 
 	[Fact]
