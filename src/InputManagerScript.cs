@@ -36,7 +36,7 @@ public class InputManagerScript : MonoBehaviour
 		}
 	}
 
-	#region Reign
+	#region Gestures
 
 	private void OnTap (TapGesture gesture) 
 	{	
