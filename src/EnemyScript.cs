@@ -63,8 +63,8 @@ public class EnemyScript : MonoBehaviour
 
 	private void RandomTexture()
 	{
-		// The integer Range excludes 5, matching the five colors.
-		int rand = Random.Range (0,5);
+		// The integer Range excludes its max, so it gives a valid index.
+		int rand = Random.Range (0,colors.Length);
 		sprite.SetSprite("car_"+colors[rand]);
 	}
 
