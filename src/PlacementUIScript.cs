@@ -19,7 +19,7 @@ public class PlacementUIScript : MonoBehaviour {
 			pos.y = 0;
 
 		// Pins this object to a screen corner; both flags false gives bottom-left.
-		pos = Camera.main.ScreenToWorldPoint(new Vector2(pos.x, pos.y));
+		pos = Camera.main.ScreenToWorldPoint(pos);
 		transform.position = new Vector3(pos.x, pos.y, transform.position.z);
 
 	}	
