@@ -130,7 +130,7 @@ public class CarScript : MonoBehaviour
 
 		speed = 0;
 		sprite.color = Color.black;
-		carscript.gameObject.rigidbody.velocity = new Vector3(0,0,0);
+		rigidbody.velocity = new Vector3(0,0,0);
 	}
 
 	public void CrashTarget (GameObject targ)
